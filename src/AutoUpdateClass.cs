@@ -8,9 +8,11 @@ namespace FlashbackDLL {
     public class AutoUpdateClass {
 
         [DllExport("AutoUpdate", CallingConvention = CallingConvention.StdCall), STAThread]
-        public static double AutoUpdate() {
+        public static double AutoUpdate(string url) {
             try {
-                // Always reports success to the host; 0 is what a failure would return.
+                // UpdateForm shows its own download errors and closes, so once the dialog is
+                // closed this reports success to the host; 0 is what a failure here would return.
+                new UpdateForm(url).ShowDialog();
                 return 1;
             } catch (Exception e) {
                 GeneralStuff.ErrorMessage(e);

@@ -9,6 +9,8 @@ using System.Runtime.InteropServices;
 
 using System.Diagnostics;
 
+using RGiesecke.DllExport;
+
 namespace FlashbackDLL
 {
     public class MaximizeClass
@@ -24,6 +26,7 @@ namespace FlashbackDLL
         //5: Activates the window and displays it in its current size and position. 
 
 
+        [DllExport("Maximize", CallingConvention = CallingConvention.StdCall), STAThread]
         public static double Maximize()
         {
             try
