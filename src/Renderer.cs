@@ -73,6 +73,8 @@ namespace FlashbackDLL
                 dynamic g = e.Graphics;
                 g.FillRectangle(brush1, selectedRectangle);
                 g.FillRectangle(brush2, pressedRectangle);
+                brush1.Dispose();
+                brush2.Dispose();
             }
         }
     }

@@ -11,7 +11,8 @@ namespace FlashbackDLL
         public static double ScreenshotEditor(string dir)
         {
             Application.EnableVisualStyles();
-            new ScreenshotEditorForm(dir).ShowDialog();
+            using (ScreenshotEditorForm form = new ScreenshotEditorForm(dir))
+                form.ShowDialog();
             return 0;
         }
     }
