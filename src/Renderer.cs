@@ -66,13 +66,12 @@ namespace FlashbackDLL
                     }
                 }
 
-                dynamic t = new ColorTable();
+                ColorTable t = new ColorTable();
                 LinearGradientBrush brush1 = new LinearGradientBrush(selectedRectangle, t.selectedEnd, t.selectedBegin, LinearGradientMode.Vertical);
                 LinearGradientBrush brush2 = new LinearGradientBrush(pressedRectangle, t.pressedEnd, t.selectedEnd, LinearGradientMode.Vertical);
 
-                dynamic g = e.Graphics;
-                g.FillRectangle(brush1, selectedRectangle);
-                g.FillRectangle(brush2, pressedRectangle);
+                e.Graphics.FillRectangle(brush1, selectedRectangle);
+                e.Graphics.FillRectangle(brush2, pressedRectangle);
                 brush1.Dispose();
                 brush2.Dispose();
             }
