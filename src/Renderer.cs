@@ -66,14 +66,14 @@ namespace FlashbackDLL
                     }
                 }
 
-                ColorTable t = new ColorTable();
-                LinearGradientBrush brush1 = new LinearGradientBrush(selectedRectangle, t.selectedEnd, t.selectedBegin, LinearGradientMode.Vertical);
-                LinearGradientBrush brush2 = new LinearGradientBrush(pressedRectangle, t.pressedEnd, t.selectedEnd, LinearGradientMode.Vertical);
+                ColorTable colorTable = new ColorTable();
+                LinearGradientBrush selectedBrush = new LinearGradientBrush(selectedRectangle, colorTable.selectedEnd, colorTable.selectedBegin, LinearGradientMode.Vertical);
+                LinearGradientBrush pressedBrush = new LinearGradientBrush(pressedRectangle, colorTable.pressedEnd, colorTable.selectedEnd, LinearGradientMode.Vertical);
 
-                e.Graphics.FillRectangle(brush1, selectedRectangle);
-                e.Graphics.FillRectangle(brush2, pressedRectangle);
-                brush1.Dispose();
-                brush2.Dispose();
+                e.Graphics.FillRectangle(selectedBrush, selectedRectangle);
+                e.Graphics.FillRectangle(pressedBrush, pressedRectangle);
+                selectedBrush.Dispose();
+                pressedBrush.Dispose();
             }
         }
     }
