@@ -38,7 +38,7 @@ namespace FlashbackDLL {
                     // converted before the state is disposed. A nil first result becomes 0.
                     // Numeric text such as "2.5" is parsed with the current culture, and other
                     // text throws into the error box.
-                    return Convert.ToDouble((lua.DoString(code, "chunk"))[0]);
+                    return Convert.ToDouble(lua.DoString(code, "chunk")[0]);
                 }
             } catch (Exception e) {
                 GeneralStuff.ErrorMessage(e);

@@ -15,7 +15,7 @@ namespace FlashbackDLL {
                     lua.LoadCLRPackage();
                     // A first result that is not a string, such as a number, yields null with no
                     // error box.
-                    return (lua.DoString(code, "chunk"))[0] as string;
+                    return lua.DoString(code, "chunk")[0] as string;
                 }
             } catch (Exception e) {
                 GeneralStuff.ErrorMessage(e);
